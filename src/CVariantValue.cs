@@ -226,8 +226,8 @@ namespace LANTAVIA.Libraries.Core
         /// <summary>
         /// Normalises the text so the invariant culture can parse it. A lone comma, or a comma with
         /// dots only before it, is the decimal separator: "1.234,5" becomes "1234.5", "12,5"
-        /// becomes "12.5" and "1,234" becomes "1.234". "1,234.5" and text without commas are
-        /// returned unchanged.
+        /// becomes "12.5" and "1,234" becomes "1.234". "1,234.5", "1,234,567.5" and text without
+        /// commas are returned unchanged.
         /// </summary>
         private static string ConvertCulture(string szValue)
         {
@@ -243,7 +243,7 @@ namespace LANTAVIA.Libraries.Core
                 // ',' is only once in the string
                 bSame = ((nDotInd == -1) || (nDotInd < nIndLast)); //there is not '.' or '.' is in the front
             else
-                bSame = ((nDotInd != -1) && (nDotInd > nIndLast)); //'.' is on the last ',' place
+                bSame = ((nDotInd != -1) && (nDotInd < nIndFirst)); //'.' is only in the front of the ','
 
             if (!bSame) return szValue;
             // Dots are removed before commas become dots; in the other order the new decimal dot
@@ -334,11 +334,12 @@ namespace LANTAVIA.Libraries.Core
         // STATIC
         private static CVariantValue RoundPrecision(CVariantValue val)
         {
+            // Precision 0 means no limit, for strings and floating values alike
+            if (val.m_Precision == 0.0)
+                return val.Clone();
             if (val.IsString)
             {
                 int nPrecision = (int)val.m_Precision;
-                if (val.m_Precision == 0.0)
-                    return val.Clone();
                 string szValue = val.ToString();
                 if (szValue.Length <= nPrecision)
                     return val.Clone();
@@ -346,7 +347,7 @@ namespace LANTAVIA.Libraries.Core
             }
             if (val.IsFloating)
             {
-                double fValue = (double)val.m_Value;
+                double fValue = System.Convert.ToDouble(val.m_Value);
                 fValue = System.Math.Round(fValue / val.m_Precision) * val.m_Precision;
                 return new CVariantValue(fValue, val.DataType);
             }
@@ -997,7 +998,7 @@ namespace LANTAVIA.Libraries.Core
                 case TypeCode.UInt64: sBitMax = 64; break;      // unsigned 64-bit integer
             }
             bool value = false;
-            if (offset > 0 && offset < sBitMax)
+            if (offset >= 0 && offset < sBitMax)
             {
                 System.UInt64 test = (System.UInt64)1 << offset;
                 value = ((test & ulongValue) == test);
