@@ -530,11 +530,11 @@ namespace LANTAVIA.Libraries.Core
         }
         public static bool operator <(CVariantValue val1, CVariantValue val2)
         {
-            return !(val1 >= val2);
+            return val2 > val1;
         }
         public static bool operator <=(CVariantValue val1, CVariantValue val2)
         {
-            return !(val1 > val2);
+            return val2 >= val1;
         }
 
         /// <summary>
@@ -645,7 +645,7 @@ namespace LANTAVIA.Libraries.Core
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (m_Value == null) ? 0 : m_Value.GetHashCode();
         }
         public static bool IsFloatingType(TypeCode typecode)
         {
@@ -1143,7 +1143,7 @@ namespace LANTAVIA.Libraries.Core
         // STATIC function to convert strings to variant values
         public static CVariantValue Parse(string szValue, TypeCode type)
         {
-            szValue.Trim();
+            if (type != TypeCode.String) szValue = szValue.Trim();
             if ((type != TypeCode.String) && (szValue == string.Empty))
                 return new CVariantValue(CVariantValue.Convert(0L, type));
             return new CVariantValue(Convert(szValue, type));
@@ -1152,7 +1152,7 @@ namespace LANTAVIA.Libraries.Core
         // if fails return Empty
         public static CVariantValue TryParse(string szValue, TypeCode type)
         {
-            szValue.Trim();
+            if (type != TypeCode.String) szValue = szValue.Trim();
             if ((type != TypeCode.String) && (szValue == string.Empty))
                 return new CVariantValue(CVariantValue.Convert(0L, type, true));
             return new CVariantValue(Convert(szValue, type, true));

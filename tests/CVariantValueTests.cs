@@ -84,6 +84,7 @@ namespace LANTAVIA.Libraries.Core.Tests
             Assert.True(one < two && two > one && one <= two && two >= one && one != two);
             Assert.True(one == new CVariantValue(1, TypeCode.Int32));
             Assert.True(one.Equals(new CVariantValue(1, TypeCode.Int32)));
+            Assert.Contains(new CVariantValue(1, TypeCode.Int32), new System.Collections.Generic.HashSet<CVariantValue> { one });
             Assert.Equal(CVariantValue.eCompare.pvLess, CVariantValue.Compare(one, two));
             Assert.Equal(CVariantValue.eCompare.pvGreater, CVariantValue.Compare(new CVariantValue("b"), new CVariantValue("a")));
             // the type must match: Int32 1 is not Int64 1
