@@ -1036,9 +1036,8 @@ namespace LANTAVIA.Libraries.Core
             }
             char decSeparator = '\0';
             int nindLast = -1;
-            int nLeftDigits = -1;
+            int numDecChars = 0;
             int numDigits = 0;
-            int numAlphaChars = 0;
             bool decPost4Digits = false;
             bool bPreMinPlu = false;
             for (int index = 0; index < ch.Length; index++)
@@ -1061,7 +1060,7 @@ namespace LANTAVIA.Libraries.Core
                     if (chValue == 'E' || chValue == 'e')
                     {
                         // from now, digits are alpha characters
-                        if (numDigits <= 1)
+                        if (numDecChars <= 1)
                         {
                             int indTmp = (nindLast == -1) ? index : nindLast;
                             if (bPreMinPlu) indTmp -= 1;
@@ -1092,7 +1091,6 @@ namespace LANTAVIA.Libraries.Core
                     if (nindLast == -1)
                     {
                         decSeparator = chValue;
-                        nLeftDigits = index;
                         nindLast = index;
                     }
                     else
@@ -1106,27 +1104,25 @@ namespace LANTAVIA.Libraries.Core
                         else decPost4Digits = true; // next decimal char is not adimited
                         nindLast = index;
                     }
-                    numDigits++;
+                    numDecChars++;
                 }
                 else
-                    numAlphaChars++;
+                    numDigits++;
             }
             // there is no digits
-            if (numAlphaChars == 0)
+            if (numDigits == 0)
                 return TypeCode.String;
-            // numAlphaChars counts the digit characters and numDigits counts the separators. Text
-            // with separators or signs but no digit, such as ".,", is String.
-            if (!decPost4Digits && numDigits > 0)
-                if (numDigits > 1)
+            if (!decPost4Digits && numDecChars > 0)
+                if (numDecChars > 1)
                 {
                     // With two or more equal separators, the last one must be followed by exactly
                     // three digits: "1.234.56" gives String.
                     if ((ch.Length - nindLast) != 4) return TypeCode.String;
                 }
-                else if (numDigits == 1)
+                else if (numDecChars == 1)
                     decPost4Digits = true; // there is only one dec char
             // hasDecChar
-            hasDigChar = (numDigits > 1);
+            hasDigChar = (numDecChars > 1);
             // return values
             if (decPost4Digits) decChar = ch[nindLast];
             // Int or Float
