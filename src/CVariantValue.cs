@@ -234,18 +234,18 @@ namespace LANTAVIA.Libraries.Core
             int nIndLast = szValue.LastIndexOf(",");
             int nIndFirst = szValue.IndexOf(",");
             int nDotInd = szValue.IndexOf(".");
-            bool bSame = false; //if ',' and '.' are at the same pos
+            bool bDecimalComma = false; // the comma is the decimal separator
 
             if (nIndLast == -1)
                 // there is no ','
-                bSame = false;
+                bDecimalComma = false;
             else if (nIndLast == nIndFirst)
                 // ',' is only once in the string
-                bSame = ((nDotInd == -1) || (nDotInd < nIndLast)); //there is not '.' or '.' is in the front
+                bDecimalComma = ((nDotInd == -1) || (nDotInd < nIndLast)); //there is not '.' or '.' is in the front
             else
-                bSame = ((nDotInd != -1) && (nDotInd < nIndFirst)); //'.' is only in the front of the ','
+                bDecimalComma = ((nDotInd != -1) && (nDotInd < nIndFirst)); //'.' is only in the front of the ','
 
-            if (!bSame) return szValue;
+            if (!bDecimalComma) return szValue;
             // Dots are removed before commas become dots; in the other order the new decimal dot
             // would be deleted as well.
             if (nDotInd != -1) szValue = szValue.Replace(".", string.Empty);
