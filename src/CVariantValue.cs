@@ -786,7 +786,7 @@ namespace LANTAVIA.Libraries.Core
                 // Precision 0 means no length limit. With Precision 5, "abcdef" is invalid.
                 if ((IsString == false) || (m_Precision == 0.0))
                     return true;
-                return (((string)m_Value).Length <= m_Precision) ? true : false;
+                return ((string)m_Value).Length <= m_Precision;
             }
         }
 
@@ -875,7 +875,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (conversion if necessary) 
         public eConvertValue GetConvertValue(ref int nValue)
         {
-            object objValue = (object)nValue;
+            object objValue = nValue;
             eConvertValue convert = GetConvertValue(ref objValue);
             if (convert != eConvertValue.pvFailed) nValue = (int)objValue;
             return convert;
@@ -883,7 +883,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (conversion if necessary) 
         public eConvertValue GetConvertValue(ref long nValue)
         {
-            object objValue = (object)nValue;
+            object objValue = nValue;
             eConvertValue convert = GetConvertValue(ref objValue);
             if (convert != eConvertValue.pvFailed) nValue = (long)objValue;
             return convert;
@@ -891,7 +891,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (conversion if necessary) 
         public eConvertValue GetConvertValue(ref double fValue)
         {
-            object objValue = (object)fValue;
+            object objValue = fValue;
             eConvertValue convert = GetConvertValue(ref objValue);
             if (convert != eConvertValue.pvFailed) fValue = (double)objValue;
             return convert;
@@ -913,7 +913,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (only if the type matches) 
         public bool GetValue(ref bool aValue)
         {
-            object objValue = (object)aValue;
+            object objValue = aValue;
             if (GetValue(ref objValue) == false)
                 return false;
             aValue = (bool)objValue;
@@ -922,7 +922,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (only if the type matches) 
         public bool GetValue(ref System.Byte aValue)
         {
-            object objValue = (object)aValue;
+            object objValue = aValue;
             if (GetValue(ref objValue) == false)
                 return false;
             aValue = (System.Byte)objValue;
@@ -931,7 +931,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (only if the type matches) 
         public bool GetValue(ref int aValue)
         {
-            object objValue = (object)aValue;
+            object objValue = aValue;
             if (GetValue(ref objValue) == false)
                 return false;
             aValue = (int)objValue;
@@ -940,7 +940,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (only if the type matches) 
         public bool GetValue(ref long aValue)
         {
-            object objValue = (object)aValue;
+            object objValue = aValue;
             if (GetValue(ref objValue) == false)
                 return false;
             aValue = (long)objValue;
@@ -949,7 +949,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (only if the type matches) 
         public bool GetValue(ref double aValue)
         {
-            object objValue = (object)aValue;
+            object objValue = aValue;
             if (GetValue(ref objValue) == false)
                 return false;
             aValue = (double)objValue;
@@ -958,7 +958,7 @@ namespace LANTAVIA.Libraries.Core
         // Method to get the variant value (only if the type matches) 
         public bool GetValue(ref string aValue)
         {
-            object objValue = (object)aValue;
+            object objValue = aValue;
             if (GetValue(ref objValue) == false)
                 return false;
             aValue = (string)objValue;
