@@ -146,11 +146,7 @@ namespace LANTAVIA.Libraries.Core
                 // smallest positive ones.
                 case TypeCode.Single: return System.Single.MinValue;
                 case TypeCode.Double: return System.Double.MinValue;
-                case TypeCode.String:
-                    {
-                        System.Char chr = System.Char.MinValue;
-                        return chr.ToString();
-                    }
+                case TypeCode.String: return System.Char.MinValue.ToString();
             }
             return null;
         }
@@ -171,11 +167,7 @@ namespace LANTAVIA.Libraries.Core
                 case TypeCode.UInt64: return System.UInt64.MaxValue;
                 case TypeCode.Single: return System.Single.MaxValue;
                 case TypeCode.Double: return System.Double.MaxValue;
-                case TypeCode.String:
-                    {
-                        System.Char chr = System.Char.MaxValue;
-                        return chr.ToString();
-                    }
+                case TypeCode.String: return System.Char.MaxValue.ToString();
             }
             return null;
         }
@@ -295,8 +287,7 @@ namespace LANTAVIA.Libraries.Core
                     if (type != TypeCode.String && TypeToParse(szValue) == TypeCode.String)
                         return null;
                     szValue = ConvertCulture(szValue); // hay que convertir culturas
-                    object aValue;
-                    aValue = null; // hay que comprobar el max y el min
+                    object aValue = null; // hay que comprobar el max y el min
                     // The exact invariant text of a type limit returns the stored limit directly.
                     // The double limits print in a rounded form, and parsing that text back need
                     // not give the limit.
