@@ -359,9 +359,9 @@ namespace LANTAVIA.Libraries.Core
         {
             return GetTypeCode(objValue1) == GetTypeCode(objValue2);
         }
-        protected static bool IsEqualType(CVariantValue objValue1, CVariantValue objValue2)
+        protected static bool IsEqualType(CVariantValue val1, CVariantValue val2)
         {
-            return IsEqualType(objValue1.m_Value, objValue2.m_Value);
+            return IsEqualType(val1.m_Value, val2.m_Value);
         }
         protected static eConvertValue Convert(object objValue, TypeCode type, ref object resValue)
         {
@@ -421,12 +421,12 @@ namespace LANTAVIA.Libraries.Core
             // The helper sets the target to null when conversion fails, so the previous value is
             // kept here and restored.
             object tmp = m_Value;
-            eConvertValue _eConvert = Convert(val.m_Value, ref m_Value);
-            if (_eConvert == eConvertValue.pvSucceeded)
-                return _eConvert;
-            if (_eConvert == eConvertValue.pvFailed)
+            eConvertValue convert = Convert(val.m_Value, ref m_Value);
+            if (convert == eConvertValue.pvSucceeded)
+                return convert;
+            if (convert == eConvertValue.pvFailed)
                 m_Value = tmp;
-            return _eConvert;
+            return convert;
         }
         internal eConvertValue ConvertTo(TypeCode type)
         {
