@@ -803,7 +803,7 @@ namespace LANTAVIA.Libraries.Core
             if (aValue2 == null) return;
             long lres = (long)aValue1 | (long)aValue2;
             aValue1 = Convert(lres, this.DataType);
-            if (aValue2 == null) return;
+            if (aValue1 == null) return;
             m_Value = aValue1;
         }
 
